@@ -119,8 +119,8 @@ public class CustomCar : MonoBehaviour {
     {
         Deactive(carData.carRim);
         carData.carRim[0].SetActive(true);
-        Move(carData.buyButtons[1], -100f);
         Move(carData.buyButtons[2], -100f);
+        Move(carData.buyButtons[3], -100f);
         PlayerPrefs.SetInt(carData.carRimStr[0], 0);
     }
 
