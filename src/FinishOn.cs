@@ -21,7 +21,7 @@ public class FinishOn :  MonoBehaviour {
             car = col.transform.root.gameObject.GetComponent<Rigidbody>();
             if (car.velocity.magnitude <0.01f)
             {
-                if (FinishArka.finishBack)
+                if (FinishArka.finishBack && !finishFront)
                 {
                     car.isKinematic = true;
                     StartCoroutine(Wait());
