@@ -103,14 +103,14 @@ public class BuyCars : MonoBehaviour
         int money = PlayerPrefs.GetInt("money", 0);
         if (money >= price)
         {
-            int money2 = money - price;
-            PlayerPrefs.SetInt("money", money2);
+            int moneyLeft = money - price;
+            PlayerPrefs.SetInt("money", moneyLeft);
             PlayerPrefs.SetInt("car", lockIndex+1);
             PlayerPrefs.SetInt("car_" + (lockIndex + 1), 1);
             Debug.Log("car_" + (lockIndex+1) + "" + PlayerPrefs.GetInt("car_" + (lockIndex + 1)));
             //update ui
             locks[lockIndex].SetActive(false);
-            return money2;
+            return moneyLeft;
         }
         else
         {

@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviour {
         Reset();
         float LevelFinishScore =0f;
         float TimeLeftScore = 0f;
-        int multi = PlayerPrefs.GetInt("money");
+        int money = PlayerPrefs.GetInt("money");
         int total = 0;
         finish.SetActive(false);
         isMissionCompleted = true;
@@ -238,7 +238,7 @@ public class GameManager : MonoBehaviour {
         // Set after the check above, so the level bonus is paid only once.
         PlayerPrefs.SetInt("level_" + LevelSelect.LevelIndex,1);
 
-        PlayerPrefs.SetInt("money",multi+total);
+        PlayerPrefs.SetInt("money",money+total);
     }
 
     void PassengerGetIn()
