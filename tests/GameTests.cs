@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, then the rules the jobs rest on. The scenes are the example's;
+// One test for each thing the game offers, then the rules those rest on. The scenes are the example's;
 // every class is src/'s own. Statics and saved state are shared, so the tests run one at a time.
 using System.Linq;
 using EVP;
